@@ -79,8 +79,6 @@ public class Invest : MonoBehaviour {
         }
         else if (mediumRisk.isOn)
         {
-            // Reads "amountofMediumRisk", the key addMediumRiskAmount writes, not the
-            // "amountofMedRisk" key used by setAmountofMedRisk.
             float mediumriskshares = PlayerPrefs.GetFloat("amountofMediumRisk", 0);
             mediumRiskStockWorth = main.getMediumRiskStockWorth();
             if (mediumriskshares >= amountofBondShares && amountofBondShares > 0 && mediumriskshares > 0)
@@ -221,9 +219,7 @@ public class Invest : MonoBehaviour {
     /// </summary>
     void showErrorText(Text texttoshow)
     {
-        // StopCoroutine with a new enumerator does not match the running one, so an earlier timer
-        // can still hide the text early.
-        StopCoroutine(resetText(texttoshow));
+        StopAllCoroutines();
         texttoshow.enabled = true;
         //Disables none required text
         if (texttoshow == notEnoughMoney)

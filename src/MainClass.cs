@@ -229,9 +229,7 @@ public class MainClass : MonoBehaviour
 
     public void setAmountofMedRisk(float AmountofMedRisk) {
         amountofMedRisk = AmountofMedRisk;
-        // Writes "amountofMedRisk", which nothing here reads back; Invest flushes the real medium
-        // count under "amountofMediumRisk".
-        PlayerPrefs.SetFloat("amountofMedRisk", amountofMedRisk);
+        PlayerPrefs.SetFloat("amountofMediumRisk", amountofMedRisk);
     }
 
     public void setAmountofHighRisk(float AmountofHighRisk) {

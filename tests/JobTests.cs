@@ -213,6 +213,7 @@ public class JobTests : IDisposable
         Do("toggle medRisk", "type 2", "click Buy");
         Assert.Equal(300, MainClass.mc.getDollars());
         Assert.Equal(2, PlayerPrefs.GetFloat("amountofMediumRisk"));
+        Assert.False(PlayerPrefs.HasKey("amountofMedRisk"));
         Do("type 10", "click Buy");
         Assert.True(Shown("NotEnoughMoney"));
         Do("click Sell");
@@ -221,7 +222,9 @@ public class JobTests : IDisposable
         Do("toggle lowRisk", "type 2", "click Sell");
         Assert.Equal(700, MainClass.mc.getDollars());
         Assert.Equal(1, PlayerPrefs.GetFloat("amountofLowRisk"));
-        Do("wait 2.1");
+        Do("wait 1.5", "click Sell", "wait 1");
+        Assert.True(Shown("failedTransaction"));
+        Do("wait 1.2");
         Assert.False(Shown("failedTransaction"));
     }
 

@@ -122,9 +122,9 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(IEnumerator routine)
+        public void StopAllCoroutines()
         {
-            Engine.coroutines.RemoveAll(c => c.routine == routine);
+            Engine.coroutines.RemoveAll(c => c.owner == this);
         }
     }
 
