@@ -31,7 +31,10 @@ public static class Program
         Engine.Frame();
     }
 
-    /// <summary>Carries out one typed command, then runs one frame; false once the game has quit.</summary>
+    /// <summary>
+    /// Carries out one typed command, then runs one frame, and the new scene's first after a scene load;
+    /// false once the game has quit.
+    /// </summary>
     public static bool Command(string line)
     {
         string[] words = line.Trim().Split(' ', 2);
@@ -81,7 +84,10 @@ public static class Program
                 Engine.Quit();
                 return false;
         }
-        Engine.Frame();
+        if (Engine.Frame())
+        {
+            Engine.Frame();
+        }
         return true;
     }
 

@@ -281,7 +281,7 @@ public class JobTests : IDisposable
         PlayerPrefs.SetFloat("LemonadeamountBought", 5);
         PlayerPrefs.SetInt("days", 3);
         Start();
-        Do("click Reset", "wait 0.1");
+        Do("click Reset");
         Assert.Equal(new[] { "0$", "60K$", "5$" }, new[] { TextOf("Dollars"), TextOf("DollarsEver"), TextOf("LemonadeCost") });
         Assert.Equal("0 Years 0 Months 0 Weeks 0 Days", TextOf("Calendar"));
         Assert.Equal(new[] { 200f, 3f }, new[] { PlayerPrefs.GetFloat("lowRiskStockWorth"), PlayerPrefs.GetFloat("amountofLowRisk") });
@@ -297,7 +297,7 @@ public class JobTests : IDisposable
         PlayerPrefs.SetFloat("Icecreamstand", 5);
         PlayerPrefs.SetInt("days", 3);
         Start();
-        Do("key U", "wait 0.1");
+        Do("key U");
         Assert.Equal(new[] { "0$", "0$", "0 Years 0 Months 0 Weeks 0 Days" }, new[] { TextOf("Dollars"), TextOf("DollarsEver"), TextOf("Calendar") });
         Assert.False(PlayerPrefs.HasKey("Icecreamstand") || PlayerPrefs.HasKey("StockAccess") || PlayerPrefs.HasKey("days"));
         Assert.Contains("Invest not interactable", Program.Screen());
@@ -331,7 +331,7 @@ public class JobTests : IDisposable
         Assert.Contains("DollarsEver (10, 10)", screen);
         Assert.Contains("Calendar (320, 560)", screen);
         Assert.Contains("BuyAmountText (630, 520)", screen);
-        Do("click Invest", "wait 0.1");
+        Do("click Invest");
         Vector2 centre = GameObject.Find("NotEnoughMoney").GetComponent<RectTransform>().anchoredPosition;
         Vector2 right = GameObject.Find("failedTransaction").GetComponent<RectTransform>().anchoredPosition;
         Assert.Equal(new[] { 320f, 285f, 630f, 285f }, new[] { centre.x, centre.y, right.x, right.y });

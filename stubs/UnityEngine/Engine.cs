@@ -234,8 +234,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame: Start, Update, due invokes and coroutines, then a requested scene load.</summary>
-        public static void Frame()
+        /// <summary>
+        /// One frame: Start, Update, due invokes and coroutines, then a requested scene load; true when
+        /// it loaded one.
+        /// </summary>
+        public static bool Frame()
         {
             time += frameTime;
             down = pressed;
@@ -274,12 +277,14 @@ namespace UnityEngine
                 }
             }
             down = null;
-            if (pendingScene != null)
+            if (pendingScene == null)
             {
-                string scene = pendingScene;
-                pendingScene = null;
-                Load(scene);
+                return false;
             }
+            string scene = pendingScene;
+            pendingScene = null;
+            Load(scene);
+            return true;
         }
 
         /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
