@@ -163,9 +163,9 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float frameTime = 0.01f;
+        internal const float frameTime = 0.01f;
         const double late = 1e-6;
-        public static double time;
+        internal static double time;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
