@@ -20,11 +20,11 @@ public class BuyIcecreamstand : MonoBehaviour
         // costs defaultcost.
         float amountoficecream = PlayerPrefs.GetFloat("Icecreamstand", 1);
         money = mainclass.getDollars();
-        // One payment at the current price buys the whole multiplier amount; with x10 and count 3,
-        // 3*defaultcost adds 10 stands.
-        if (money >= defaultcost * amountoficecream)
+        // Each stand of the multiplier amount is paid at the current price; with x10 and count 3,
+        // 10*3*defaultcost adds 10 stands.
+        if (money >= defaultcost * amountoficecream * amounttobuy)
         {
-            mainclass.DecreaseDollars(defaultcost * amountoficecream);
+            mainclass.DecreaseDollars(defaultcost * amountoficecream * amounttobuy);
             // Reads the multiplier copied in Update, so it lags one frame behind a change.
             amountoficecream = amountoficecream + amounttobuy;
             PlayerPrefs.SetFloat("Icecreamstand", amountoficecream);

@@ -61,7 +61,7 @@ public class StrechBar : MonoBehaviour {
 		speed = (1 / filltime) / jumpspersecond;
 		hasManager = bool.Parse (PlayerPrefs.GetString (Name + "hasManager", "false"));
 		float progress;
-		if (amountOfManagers < 0) {
+		if (amountOfManagers < 1) {
 			progress = (1 / (speed * jumpspersecond));
 		}
 		else {
@@ -70,9 +70,9 @@ public class StrechBar : MonoBehaviour {
 			progress = (1 / (speed * (jumpspersecond / Mathf.Pow(.80f, amountOfManagers))));
 			PlayerPrefs.SetString (Name + "hasManager", "true");
 		}
-		// Fills at or below 0.3 seconds skip the animation and pay on a timer, since stepping that
-		// fast is not visible.
-		if (progress > 0.3f) {
+		// Managed fills at or below 0.3 seconds skip the animation and pay on a timer, since
+		// stepping that fast is not visible.
+		if (progress > 0.3f || amountOfManagers < 1) {
 			// Pays only once loaded passes a full bar plus one step, so the bar is drawn full
 			// before it resets.
 			if (loaded >= 1 + speed) {
@@ -138,7 +138,7 @@ public class StrechBar : MonoBehaviour {
 		speed = (1 / filltime) / jumpspersecond;
 		hasManager = bool.Parse (PlayerPrefs.GetString (Name + "hasManager", "false"));
 		bool hasStartedManager = bool.Parse (PlayerPrefs.GetString (Name + "hasStartedManager", "false"));
-		if (!hasStartedManager && amount > 0 && amountOfManagers > 0) {
+		if (!hasStartedManager && amount > 0 && amountOfManagers > 0 && !enabled) {
 			PlayerPrefs.SetString (Name + "hasStartedManager", "true");
 			if (loaded >= 1 + speed) {
 				mainclass.IncreaseDollars (IncomePerFill * amount);
@@ -161,7 +161,7 @@ public class StrechBar : MonoBehaviour {
 				loaded += speed;
 				image.localScale = new Vector3 (Mathf.Clamp (loaded, 0.0f, 1.0f), image.localScale.y, image.localScale.z);
 				if (amountOfManagers >= 1) {
-					Invoke ("setLoadBar", (1 / jumpspersecond) / amountOfManagers);
+					Invoke ("setLoadBar", (1 / jumpspersecond) * Mathf.Pow(.80f, amountOfManagers));
 					PlayerPrefs.SetString (Name + "hasStartedManager", "true");
 				} 
 				else {

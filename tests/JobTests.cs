@@ -127,19 +127,19 @@ public class JobTests : IDisposable
     [Fact]
     public void MultiplierCyclesAndAnIcecreamStandPurchaseAddsItsCount()
     {
-        PlayerPrefs.SetFloat("Money", 1000);
+        PlayerPrefs.SetFloat("Money", 2000);
         Start();
         Assert.Equal("Buy x1", TextOf("BuyAmountText"));
         Do("click Amounttobuy");
         Assert.Equal("Buy x10", TextOf("BuyAmountText"));
         Do("click Icecreamstand");
-        Assert.Equal(950, MainClass.mc.getDollars());
+        Assert.Equal(1500, MainClass.mc.getDollars());
         Assert.Equal(11, PlayerPrefs.GetFloat("Icecreamstand"));
         Do("click Amounttobuy");
         Assert.Equal("Buy x100", TextOf("BuyAmountText"));
         Do("click Amounttobuy", "click Icecreamstand");
         Assert.Equal("Buy x1", TextOf("BuyAmountText"));
-        Assert.Equal(400, MainClass.mc.getDollars());
+        Assert.Equal(950, MainClass.mc.getDollars());
         Assert.Equal(12, PlayerPrefs.GetFloat("Icecreamstand"));
     }
 
@@ -155,7 +155,7 @@ public class JobTests : IDisposable
         Assert.Equal(45, MainClass.mc.getDollars());
         Do("wait 1.5");
         Assert.Equal(46, MainClass.mc.getDollars());
-        Do("click LemonadeManager");
+        Do("click LemonadeBar", "wait 0.5", "click LemonadeManager");
         Assert.Equal("12$, 1", TextOf("LemonadeManagerCost"));
         Assert.Equal(36, MainClass.mc.getDollars());
         Do("wait 4.5");
