@@ -25,7 +25,7 @@ public class StrechBar : MonoBehaviour {
 		hasManager = bool.Parse (PlayerPrefs.GetString (Name + "hasManager", "false"));
 		// The bar is stepped 20 times per second; speed is the fraction filled per step.
 		jumpspersecond = 20f;
-		amount = PlayerPrefs.GetFloat (Name + "amountBought", (float)StartingQuantity);
+		amount = PlayerPrefs.GetFloat (Name + "amountBought", StartingQuantity);
 		// Writes the default back so other scripts reading amountBought see StartingQuantity on
 		// first run.
 		PlayerPrefs.SetFloat (Name + "amountBought", amount);
@@ -37,11 +37,10 @@ public class StrechBar : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		amount = PlayerPrefs.GetFloat (Name + "amountBought", (float)StartingQuantity);
-		float amountOfManagers = PlayerPrefs.GetFloat (Name + "amountOfManagers", 0);
+		amount = PlayerPrefs.GetFloat (Name + "amountBought", StartingQuantity);
 		if (amount > 0) {
 			// A manager loop already running is not started twice; the bar is disabled instead.
-			bool hasStartedManager = bool.Parse (PlayerPrefs.GetString (Name + "hasStartedManager", "false"));;
+			bool hasStartedManager = bool.Parse (PlayerPrefs.GetString (Name + "hasStartedManager", "false"));
 			if (!hasStartedManager) {
 				setLoadBar ();
 			}
@@ -55,7 +54,7 @@ public class StrechBar : MonoBehaviour {
 	}
 
 	public void setLoadBar () {
-		amount = PlayerPrefs.GetFloat (Name + "amountBought", (float)StartingQuantity);
+		amount = PlayerPrefs.GetFloat (Name + "amountBought", StartingQuantity);
 		float amountOfManagers = PlayerPrefs.GetFloat (Name + "amountOfManagers", 0);
 		// For filltime 2, speed = 0.5 / 20 = 0.025, so 40 steps fill the bar.
 		speed = (1 / filltime) / jumpspersecond;
@@ -133,7 +132,7 @@ public class StrechBar : MonoBehaviour {
 	}
 
 	public void setWithManager () {
-		amount = PlayerPrefs.GetFloat (Name + "amountBought", (float)StartingQuantity);
+		amount = PlayerPrefs.GetFloat (Name + "amountBought", StartingQuantity);
 		float amountOfManagers = PlayerPrefs.GetFloat (Name + "amountOfManagers", 0);
 		speed = (1 / filltime) / jumpspersecond;
 		hasManager = bool.Parse (PlayerPrefs.GetString (Name + "hasManager", "false"));
