@@ -136,12 +136,12 @@ public class MainClass : MonoBehaviour
         PlayerPrefs.Save();
     }
 
-    public void IncreaseDollars(float IncomePerFill)
+    public void IncreaseDollars(float amountToIncreaseWith)
     {
         // Every amount is rounded to cents to keep float drift out of saved values. Example: 0.1 +
         // 0.2 stores 0.3.
-        DollarsSinceRestart = Mathf.Round((DollarsSinceRestart + IncomePerFill) * 100.0f) / 100.0f;
-        DollarsTotal = Mathf.Round((DollarsTotal + IncomePerFill) *100.0f) / 100.0f;
+        DollarsSinceRestart = Mathf.Round((DollarsSinceRestart + amountToIncreaseWith) * 100.0f) / 100.0f;
+        DollarsTotal = Mathf.Round((DollarsTotal + amountToIncreaseWith) *100.0f) / 100.0f;
         // Lifetime earnings above 50,000 unlock investing permanently; restart never clears the
         // total.
         if(DollarsTotal > 50000)
@@ -149,7 +149,7 @@ public class MainClass : MonoBehaviour
             StockAccess = true;
             PlayerPrefs.SetString("StockAccess", "true");
         }
-        Dollars = Mathf.Round((Dollars + IncomePerFill) * 100.0f) / 100.0f;
+        Dollars = Mathf.Round((Dollars + amountToIncreaseWith) * 100.0f) / 100.0f;
         Save();
     }
     public void DecreaseDollars(float amountToDecreaseWith)
@@ -274,41 +274,41 @@ public class MainClass : MonoBehaviour
     /// </summary>
     public static string ShortenDollarText(float Dollars)
     {
-        string returnstirng = null;
+        string returnstring = null;
         if (Dollars < 1000)
         {
-            returnstirng = (Dollars + "$");
+            returnstring = (Dollars + "$");
         }
         else if (Dollars >= Mathf.Pow(10, 3) && Dollars < Mathf.Pow(10, 6))
         {
             // Dividing by 1.000 changes nothing, so this rounds to whole dollars first: 12,345.6
             // gives "12.346K$".
-            returnstirng = ((Mathf.Round(Dollars / 1.000f) / 1000f) + "K$");
+            returnstring = ((Mathf.Round(Dollars / 1.000f) / 1000f) + "K$");
         }
         else if (Dollars >= Mathf.Pow(10, 6) && Dollars < Mathf.Pow(10, 9))
         {
-            returnstirng = ((Mathf.Round(Dollars / 1000) / 1000) + "M$");
+            returnstring = ((Mathf.Round(Dollars / 1000) / 1000) + "M$");
         }
         else if (Dollars >= Mathf.Pow(10, 9) && Dollars < Mathf.Pow(10, 12))
         {
-            returnstirng = ((Mathf.Round(Dollars / (Mathf.Pow(10, 6))) / 1000) + "B$");
+            returnstring = ((Mathf.Round(Dollars / (Mathf.Pow(10, 6))) / 1000) + "B$");
         }
         else if (Dollars >= Mathf.Pow(10, 12) && Dollars < Mathf.Pow(10, 15))
         {
-            returnstirng = ((Mathf.Round(Dollars / (Mathf.Pow(10, 9))) / 1000) + "T$");
+            returnstring = ((Mathf.Round(Dollars / (Mathf.Pow(10, 9))) / 1000) + "T$");
         }
         else if (Dollars >= Mathf.Pow(10, 15) && Dollars < Mathf.Pow(10, 18))
         {
-            returnstirng = ((Mathf.Round(Dollars / (Mathf.Pow(10, 12))) / 1000) + "QUAD$");
+            returnstring = ((Mathf.Round(Dollars / (Mathf.Pow(10, 12))) / 1000) + "QUAD$");
         }
         else if (Dollars >= Mathf.Pow(10, 18) && Dollars < Mathf.Pow(10, 21))
         {
-            returnstirng = ((Mathf.Round(Dollars / (Mathf.Pow(10, 15))) / 1000) + "QUIN$");
+            returnstring = ((Mathf.Round(Dollars / (Mathf.Pow(10, 15))) / 1000) + "QUIN$");
         }
         else if (Dollars >= Mathf.Pow(10, 21) && Dollars < Mathf.Pow(10, 24))
         {
-            returnstirng = ((Mathf.Round(Dollars / (Mathf.Pow(10, 18))) / 1000) + "SEXT$");
+            returnstring = ((Mathf.Round(Dollars / (Mathf.Pow(10, 18))) / 1000) + "SEXT$");
         }
-        return returnstirng;
+        return returnstring;
     }
 }
